@@ -16,6 +16,7 @@ public class Ads : MonoBehaviour
     {
         //连接java代码
         _ajc = new AndroidJavaClass("com.unity3d.jdxgx.MyActivity");
+        activity = _ajc.GetStatic<AndroidJavaObject>("currentActivity");
     }
 
     // Update is called once per frame

@@ -53,7 +53,7 @@ public class CardInfo
         weaponArr.Add(new Info(Kind.weapon,"weapon/刀" ,"紫陨刀","+4攻击力", 4, 0, 0,0));
         weaponArr.Add(new Info(Kind.weapon, "weapon/长剑", "飞虹剑", "+6攻击力", 6, 0, 0, 0));
         weaponArr.Add(new Info(Kind.weapon, "weapon/飞剑", "子母飞剑", "+8攻击力", 8, 0, 0, 0));
-        weaponArr.Add(new Info(Kind.weapon, "weapon/斧", "巨阙斧", "+12攻击力", 7, 0, 0, 0));
+        weaponArr.Add(new Info(Kind.weapon, "weapon/斧", "巨阙斧", "+12攻击力", 12, 0, 0, 0));
         weaponArr.Add(new Info(Kind.weapon, "weapon/盾牌", "幽冥鬼盾", "+20防御力", 0, 20, 0, 0));
         weaponArr.Add(new Info(Kind.weapon, "weapon/内甲", "錾金内甲", "+2防御力", 0, 2, 0, 0));
         weaponArr.Add(new Info(Kind.weapon, "weapon/玄天宝鉴", "玄天宝鉴", "+60攻击力，+55防御力", 60, 55, 0, 0));

@@ -112,6 +112,7 @@ public class MainController : MonoBehaviour
         Role.GetComponent<Button>().onClick.AddListener(
             delegate ()
             {
+                RoleDetail.SetActive(true);
             }
         );
 
@@ -150,9 +151,8 @@ public class MainController : MonoBehaviour
                 fightTimes++;
                 Person person = Person.GetInstance();
                 Role.transform.DOPunchPosition(new Vector3(0, 20, 0), 0.3f);
-                // Damage is attack minus enemy defense with no floor, so a defense above attack
-                // gives a negative value that heals the enemy and shows as "--n".
-                int attackResult = Person.GetInstance().attack - CardInfo.infoList[eneIndex].EneDefense;
+                // Damage is attack minus enemy defense, and no less than 0.
+                int attackResult = Math.Max(0, Person.GetInstance().attack - CardInfo.infoList[eneIndex].EneDefense);
                 CreateOneDamageText(EnemyDamageText[0], attackResult, Enemy, false);
                 // The enemy's current health is kept only in its card text, "current/max", and is
                 // parsed back before each hit, so that text must keep the slash format.
@@ -196,9 +196,8 @@ public class MainController : MonoBehaviour
             {
                 Enemy.transform.DOPunchPosition(new Vector3(0, -20, 0), 0.3f);
                 Person person = Person.GetInstance();
-                // Defense is taken off with no floor, so a defense above the enemy's attack raises
-                // the hero's health, even above its max.
-                int damage = eneAttack - Person.GetInstance().defense;
+                // Defense is taken off the enemy's attack, and the damage is no less than 0.
+                int damage = Math.Max(0, eneAttack - Person.GetInstance().defense);
                 person.tipo -= damage;
                 if (person.tipo < 0)
                 {
@@ -362,6 +361,7 @@ public class MainController : MonoBehaviour
                 Text2.text = CardInfo.infoList[i].desc;
                 break;
             case Kind.weapon:
+            case Kind.wuji:
                 ContentImage.sprite = Resources.Load<Sprite>(CardInfo.infoList[i].img);
                 Text1.text = CardInfo.infoList[i].name;
                 Text2.text = CardInfo.infoList[i].desc;
@@ -378,7 +378,6 @@ public class MainController : MonoBehaviour
                 BloodText.text = CardInfo.infoList[i].EneHealth + "/" + CardInfo.infoList[i].EneHealth;
                 break;
             case Kind.gongfa:
-            case Kind.wuji:
                 break;
             case Kind.enemy:
                 RareBgImage.gameObject.SetActive(false);

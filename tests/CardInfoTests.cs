@@ -30,4 +30,17 @@ public class CardInfoTests
             }
         }
     }
+
+    [Fact]
+    public void TheAxeDealtAtRowSevenGivesTheTwelveAttackItsCardSays()
+    {
+        Person.GetInstance().currentRow = 7;
+        CardInfo.infoList.Clear();
+
+        CardInfo.CreateOneGroupCardInfos(10);
+
+        Assert.Equal("巨阙斧", CardInfo.infoList[13].name);
+        Assert.Equal("+12攻击力", CardInfo.infoList[13].desc);
+        Assert.Equal(12, CardInfo.infoList[13].EneAttack);
+    }
 }

@@ -164,14 +164,45 @@ public class GameTests : SceneTest
     }
 
     [Fact]
-    public void AMessageFromAndroidIsAppendedAndASaveHidesTheOperateTipsAtTheNextStart()
+    public void TheAdsButtonAndAMessageFromAndroidAppendAndASaveHidesTheOperateTipsAtTheNextStart()
     {
-        Run("send Ads FromAndroid hello", "click GameSaveManager/SaveButton");
+        Run("click Ads/AdButton", "send Ads FromAndroid hello", "click GameSaveManager/SaveButton");
 
-        Assert.Contains("Ads/AdText: hello", Screen());
+        Assert.Contains("Ads/AdText:  one ad hello", Screen());
         Assert.True(Directory.Exists(saveFolder + "/game_SaveData"));
         host = Start();
         Assert.DoesNotContain("OperateTips", Screen());
+    }
+
+    [Fact]
+    public void ClickingTheHeroShowsHisDetail()
+    {
+        Run("click Role");
+
+        Assert.Contains("Extra/RoleDetail/Text: 人物详情", Screen());
+    }
+
+    [Fact]
+    public void TheManualCardIsDrawnWithItsPictureAndName()
+    {
+        Take(0);
+
+        Assert.Contains("Content/Image: [item/秘籍]\n  Content/Image/Text1: 寒月剑诀", Card(8));
+    }
+
+    [Fact]
+    public void AHitBelowZeroDoesNoDamageOnEitherSide()
+    {
+        Take(0);
+        person.defense = 10;
+        CardInfo.infoList[1] = new Info(Kind.yaoshou, "妖兽/鸟01", "骨翼鸟", 4, 10, 10);
+
+        Run("key space", "wait 1");
+
+        Assert.Equal("-0", Text("DamageText/EnemyDamage/Text"));
+        Assert.Contains("BloodBg/TiPoText: 10/10", Card(1));
+        Assert.Equal("-0", Text("DamageText/RoleDamage/Text"));
+        Assert.Equal("100/100", Text("Role/TiPoText"));
     }
 
     [Fact]
