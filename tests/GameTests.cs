@@ -66,6 +66,21 @@ public class GameTests : SceneTest
     }
 
     [Fact]
+    public void APillPassingSeveralRealmsGivesTheSumOfTheirGains()
+    {
+        CardInfo.infoList[0] = new Info(Kind.danyao, "丹药/四级妖兽内丹", "四级妖兽内丹", "修炼进度+120", 120, 0, 0);
+
+        MainController.instance.GetRewardOfCard(0);
+
+        Assert.Equal("筑基初期", Text("Role/FieldImage/FieldText"));
+        Assert.Equal("122/160", Text("Role/FieldImage/ScheduleText"));
+        Assert.Equal("200", Text("HeadInfo/MaxAge/MaxAgeText"));
+        Assert.Equal("35", Text("Role/AttackImage/AttackText"));
+        Assert.Equal("3", Text("Role/DefenseImage/DefenseText"));
+        Assert.Equal("260/260", Text("Role/TiPoText"));
+    }
+
+    [Fact]
     public void TrainingUpToARealmGainShowsTheGoldTipAndGivesItsGains()
     {
         Take(0, 0, 0);
@@ -128,8 +143,10 @@ public class GameTests : SceneTest
     {
         Take(0);
 
-        Run("key space");
+        Run("key space", "drag -330 -450");
         Assert.True(MainController.instance.BeginFight);
+        Assert.Equal(0, Find("Role").transform.localPosition.x);
+        Assert.Equal("2/5", Text("Role/FieldImage/ScheduleText"));
         Run("wait 4");
 
         Assert.Equal("14年2月", Text("HeadInfo/Age/AgeText"));
