@@ -140,13 +140,13 @@ public class CardInfo
             // 后处理， 出现指定哪个敌人
             if (i == 12)
             {
-                // The offset makes this enemy stronger than a normal roll. On rows below 10 the
-                // roll is 0–2, so this picks entries 3–5.
-                cardList[i] = enemyArr[GetEnemyCardInfoByHardLevel()+3];
+                // The offset makes this enemy stronger than a normal roll, up to the table's last
+                // entry. On rows below 10 the roll is 0–2, so this picks entries 3–5.
+                cardList[i] = enemyArr[Mathf.Min(GetEnemyCardInfoByHardLevel() + 3, enemyArr.Count - 1)];
             }
             if (i == 24)
             {
-                cardList[i] = enemyArr[GetEnemyCardInfoByHardLevel() + 4];
+                cardList[i] = enemyArr[Mathf.Min(GetEnemyCardInfoByHardLevel() + 4, enemyArr.Count - 1)];
             }
             if (i == 8)
             {

@@ -12,6 +12,7 @@ public class GameSaveManager : MonoBehaviour
         if (instance != null)
         {
             Destroy(this);
+            return;
         }
         instance = this;
     }

@@ -637,7 +637,7 @@ public class MainController : MonoBehaviour
         TiPoText.text = person.tipo + "/" + person.maxTipo;
         RoleBlood.fillAmount = person.tipo / (float)person.maxTipo;
         int oldFieldIndex = person.fieldIndex;
-        for (int i = 0; i < person.fieldMaxArr.Length; i++)
+        for (int i = 0; i < person.fieldMaxArr.Length - 1; i++)
         {
             // The check reads index i+1, so the last entry of fieldMaxArr works only as an upper
             // bound.
@@ -663,7 +663,7 @@ public class MainController : MonoBehaviour
             {
                 // Max age is in months, so each year of the bonus adds 12.
                 person.maxAge += (ageLevelUp * 12);
-                MaxAgeText.text = (person.maxAge / 12).ToString();
+                MaxAgeText.text = person.maxAge / 12 + "年";
                 content = content + ", 寿元增加了" + ageLevelUp + "年";
             }
 

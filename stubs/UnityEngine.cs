@@ -302,6 +302,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
+        public static int Min(int a, int b) => Math.Min(a, b);
     }
 
     public static class Random

@@ -43,4 +43,18 @@ public class CardInfoTests
         Assert.Equal("+12攻击力", CardInfo.infoList[13].desc);
         Assert.Equal(12, CardInfo.infoList[13].EneAttack);
     }
+
+    [Fact]
+    public void PastRowFiftyTheStrongerEnemiesStopAtTheLastOfTheTable()
+    {
+        Person.GetInstance().currentRow = 57;
+
+        for (int group = 0; group < 10; group++)
+        {
+            CardInfo.infoList.Clear();
+            CardInfo.CreateOneGroupCardInfos(10);
+
+            Assert.Contains(CardInfo.infoList[24].name, new[] { "太炎殿掌门", "玉清宫主人" });
+        }
+    }
 }

@@ -74,7 +74,7 @@ public class GameTests : SceneTest
 
         Assert.Equal("筑基初期", Text("Role/FieldImage/FieldText"));
         Assert.Equal("122/160", Text("Role/FieldImage/ScheduleText"));
-        Assert.Equal("200", Text("HeadInfo/MaxAge/MaxAgeText"));
+        Assert.Equal("200年", Text("HeadInfo/MaxAge/MaxAgeText"));
         Assert.Equal("35", Text("Role/AttackImage/AttackText"));
         Assert.Equal("3", Text("Role/DefenseImage/DefenseText"));
         Assert.Equal("260/260", Text("Role/TiPoText"));
@@ -189,6 +189,16 @@ public class GameTests : SceneTest
         Assert.True(Directory.Exists(saveFolder + "/game_SaveData"));
         host = Start();
         Assert.DoesNotContain("OperateTips", Screen());
+    }
+
+    [Fact]
+    public void ASecondSaveManagerLeavesTheFirstAsTheInstance()
+    {
+        GameSaveManager first = GameSaveManager.instance;
+
+        new GameObject("GameSaveManager").AddComponent<GameSaveManager>();
+
+        Assert.Same(first, GameSaveManager.instance);
     }
 
     [Fact]
