@@ -107,7 +107,6 @@ public class CardInfo
     public static void NewInitCardInfo( )
     {
         // The three opening path choices always occupy slots 0–2, ahead of the generated rows.
-        Person person = Person.GetInstance();
         infoList.Clear();
         infoList.Add(new Info(Kind.road, "", "精神力", "战斗前降低敌方10%攻击力", 0, 0, 0));
         infoList.Add(new Info(Kind.road, "", "法修", "修炼速度增加20%", 0, 0, 0));
@@ -154,7 +153,7 @@ public class CardInfo
             }
             if (i == 11)
             {
-                cardList[i] = enemyArr[GetEnemyCardInfoByHardLevel()+1]; ;
+                cardList[i] = enemyArr[GetEnemyCardInfoByHardLevel()+1];
             }
             if (i == 15)
             {
@@ -231,27 +230,27 @@ public class CardInfo
         Person person = Person.GetInstance();
         if (person.fieldIndex < 12)
         {
-            return  new Info(Kind.xiulian, "item/修炼", "修炼\n一个月", "修炼进度  "+ 1.ToString() + "\n体魄恢复  +"+ 10.ToString() , 1, 10, 0);
+            return  new Info(Kind.xiulian, "item/修炼", "修炼\n一个月", "修炼进度  1\n体魄恢复  +10", 1, 10, 0);
         }
         else if(person.fieldIndex < 16)
         {
-            return  new Info(Kind.xiulian, "item/修炼", "修炼\n一个月", "修炼进度  " + 2.ToString() + "\n体魄恢复  +" + 20.ToString(), 2, 20, 0);
+            return  new Info(Kind.xiulian, "item/修炼", "修炼\n一个月", "修炼进度  2\n体魄恢复  +20", 2, 20, 0);
         }
         else if (person.fieldIndex < 20)
         {
-            return  new Info(Kind.xiulian, "item/修炼", "修炼\n一个月", "修炼进度  " + 4.ToString() + "\n体魄恢复  +" + 30.ToString(), 4, 30, 0);
+            return  new Info(Kind.xiulian, "item/修炼", "修炼\n一个月", "修炼进度  4\n体魄恢复  +30", 4, 30, 0);
         }
         else if (person.fieldIndex < 24)
         {
-            return  new Info(Kind.xiulian, "item/修炼", "修炼\n一个月", "修炼进度  " + 8.ToString() + "\n体魄恢复  +" + 40.ToString(), 8, 40, 0);
+            return  new Info(Kind.xiulian, "item/修炼", "修炼\n一个月", "修炼进度  8\n体魄恢复  +40", 8, 40, 0);
         }
         else if (person.fieldIndex < 26)
         {
-            return  new Info(Kind.xiulian, "item/修炼", "修炼\n一个月", "修炼进度  " + 16.ToString() + "\n体魄恢复  +" + 60.ToString(), 16, 60, 0);
+            return  new Info(Kind.xiulian, "item/修炼", "修炼\n一个月", "修炼进度  16\n体魄恢复  +60", 16, 60, 0);
         }
         else
         {
-            return  new Info(Kind.xiulian, "item/修炼", "修炼\n一个月", "修炼进度  " + 32.ToString() + "\n体魄恢复  +" + 80.ToString(), 32, 80, 0);
+            return  new Info(Kind.xiulian, "item/修炼", "修炼\n一个月", "修炼进度  32\n体魄恢复  +80", 32, 80, 0);
         }
     }
     /// <summary>
