@@ -152,7 +152,7 @@ public class MainController : MonoBehaviour
                 Person person = Person.GetInstance();
                 Role.transform.DOPunchPosition(new Vector3(0, 20, 0), 0.3f);
                 // Damage is attack minus enemy defense, and no less than 0.
-                int attackResult = Math.Max(0, Person.GetInstance().attack - CardInfo.infoList[eneIndex].EneDefense);
+                int attackResult = Math.Max(0, person.attack - CardInfo.infoList[eneIndex].EneDefense);
                 CreateOneDamageText(EnemyDamageText[0], attackResult, Enemy, false);
                 // The enemy's current health is kept only in its card text, "current/max", and is
                 // parsed back before each hit, so that text must keep the slash format.
@@ -197,7 +197,7 @@ public class MainController : MonoBehaviour
                 Enemy.transform.DOPunchPosition(new Vector3(0, -20, 0), 0.3f);
                 Person person = Person.GetInstance();
                 // Defense is taken off the enemy's attack, and the damage is no less than 0.
-                int damage = Math.Max(0, eneAttack - Person.GetInstance().defense);
+                int damage = Math.Max(0, eneAttack - person.defense);
                 person.tipo -= damage;
                 if (person.tipo < 0)
                 {
