@@ -104,8 +104,8 @@ public class MainController : MonoBehaviour
         ScaleSlider.onValueChanged.AddListener(
             delegate(float c)
             {
-                float b = ScaleSlider.value / 2 + 0.5f;
-                transform.localScale = new Vector3(b, b, 0);
+                float scale = ScaleSlider.value / 2 + 0.5f;
+                transform.localScale = new Vector3(scale, scale, 0);
             }
         );
 
@@ -175,9 +175,9 @@ public class MainController : MonoBehaviour
                     {
                         // For example, 0.05 of 200 max health restores 10 after each won fight,
                         // rounded down by the int cast.
-                        int rta = (int)(person.perTipoRegain * person.maxTipo);
-                        person.tipo = (person.tipo + rta) > person.maxTipo ? person.maxTipo : person.tipo + rta;
-                        CreateOneRegainText(RoleRegainText[0], rta);
+                        int regain = (int)(person.perTipoRegain * person.maxTipo);
+                        person.tipo = (person.tipo + regain) > person.maxTipo ? person.maxTipo : person.tipo + regain;
+                        CreateOneRegainText(RoleRegainText[0], regain);
                         TiPoText.text = person.tipo + "/" + person.maxTipo;
                     }
 
@@ -574,31 +574,31 @@ public class MainController : MonoBehaviour
                 person.fieldSchedule += addX;
                 person.fieldSchedule = (float)Math.Round(person.fieldSchedule, 1);
                 person.tipo = (person.tipo + CardInfo.infoList[i].AddTipo) > person.maxTipo ? person.maxTipo : person.tipo + CardInfo.infoList[i].AddTipo;
-                string tx = "修炼进度 + <color=#1e50a2>" + addX + "</color>";
-                string tt = "体魄恢复 + <color=#A67F51>" + CardInfo.infoList[i].AddTipo + "</color>";
-                CreateTip(tx + "\n" + tt, false, true, 0.8f);
+                string xiulianTip = "修炼进度 + <color=#1e50a2>" + addX + "</color>";
+                string tipoTip = "体魄恢复 + <color=#A67F51>" + CardInfo.infoList[i].AddTipo + "</color>";
+                CreateTip(xiulianTip + "\n" + tipoTip, false, true, 0.8f);
                 CalculateIfLevelUp();
                 break;
             case Kind.lingwu:
                 person.lingwuDian += CardInfo.infoList[i].AddLingWu;
-                string lv = "获得领悟点 + <color=#1e50a2>" + CardInfo.infoList[i].AddLingWu + "</color>";
-                CreateTip(lv, false, true, 0.8f);
+                string lingwuTip = "获得领悟点 + <color=#1e50a2>" + CardInfo.infoList[i].AddLingWu + "</color>";
+                CreateTip(lingwuTip, false, true, 0.8f);
                 break;
             case Kind.danyao:
                 // Pills add progress and health with no rounding and no max cap, unlike training
                 // cards.
                 person.fieldSchedule += CardInfo.infoList[i].AddXiulian;
                 person.tipo += CardInfo.infoList[i].AddTipo;
-                string ux = "";
+                string danyaoTip = "";
                 if(CardInfo.infoList[i].AddXiulian > 0)
                 {
-                    ux = ux + "修炼进度 + <color=#1e50a2>" + CardInfo.infoList[i].AddXiulian + "</color>";
+                    danyaoTip = danyaoTip + "修炼进度 + <color=#1e50a2>" + CardInfo.infoList[i].AddXiulian + "</color>";
                 }
                 if (CardInfo.infoList[i].AddTipo > 0)
                 {
-                    ux = ux + "体魄恢复 + <color=#A67F51>" + CardInfo.infoList[i].AddTipo + "</color>";
+                    danyaoTip = danyaoTip + "体魄恢复 + <color=#A67F51>" + CardInfo.infoList[i].AddTipo + "</color>";
                 }
-                CreateTip(ux, false, true, 0.8f);
+                CreateTip(danyaoTip, false, true, 0.8f);
                 CalculateIfLevelUp();
                 break;
             case Kind.weapon:
@@ -740,15 +740,15 @@ public class MainController : MonoBehaviour
     /// A single text object is reused for every hit, so a new hit moves the one still showing.
     /// After showing, it is pushed 1200 units to the side to hide it instead of being turned off.
     /// </summary>
-    private void CreateOneDamageText(Text text, int num, GameObject card, bool ifRole)
+    private void CreateOneDamageText(Text text, int num, GameObject obj, bool ifRole)
     {
         if (ifRole)
         {
-            text.transform.localPosition = GetMoveLocalPosition(card, 0, 150, 0);
+            text.transform.localPosition = GetMoveLocalPosition(obj, 0, 150, 0);
         }
         else
         {
-            text.transform.localPosition = GetMoveLocalPosition(card, 0, 10, 0);
+            text.transform.localPosition = GetMoveLocalPosition(obj, 0, 10, 0);
         }
         text.text = "-" + num;
         text.gameObject.transform.DOLocalMoveY(text.gameObject.transform.localPosition.y + 10, 0.3f)
@@ -776,14 +776,14 @@ public class MainController : MonoBehaviour
 
     public void MoveLocalPosition(GameObject obj, float dx, float dy, float dz)
     {
-        Vector3 sth = obj.transform.localPosition;
-        obj.transform.localPosition = new Vector3(sth.x + dx, sth.y + dy, sth.z + dz);
+        Vector3 position = obj.transform.localPosition;
+        obj.transform.localPosition = new Vector3(position.x + dx, position.y + dy, position.z + dz);
     }
 
     public Vector3 GetMoveLocalPosition(GameObject obj, float dx, float dy, float dz)
     {
-        Vector3 sth = obj.transform.localPosition;
-        return new Vector3(sth.x + dx, sth.y + dy, sth.z + dz);
+        Vector3 position = obj.transform.localPosition;
+        return new Vector3(position.x + dx, position.y + dy, position.z + dz);
     }
 
     public float GetDistanceFromTwoObj(Vector3 ga, Vector3 gb)
